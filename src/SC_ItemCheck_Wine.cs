@@ -30,9 +30,7 @@ public class SC_ItemCheck_Wine : MonoBehaviour
 
     void OnTriggerExit2D(Collider2D collision)
     {
-        // If hasWine is cleared while the player is still inside, the exit is ignored and
-        // playerInCollider stays 1.
-        if (collision.transform.name == "Player" && sc_Wine.hasWine)
+        if (collision.transform.name == "Player")
         {
             playerInCollider = 0f;
             overlay.SetActive(false);
@@ -54,9 +52,7 @@ public class SC_ItemCheck_Wine : MonoBehaviour
         if(buttonPressed == 1f && playerInCollider == 1f)
         {
             overlay.SetActive(false);
-            // Because hasWine becomes false, leaving the trigger no longer resets
-            // playerInCollider, but holding the button keeps running this block and replays the
-            // bottle sound.
+            // Holding the button keeps running this block and replays the bottle sound.
             sc_Wine.hasWine = false;
             wineLogo.SetActive(false);
             bottle.Play();

@@ -31,7 +31,7 @@ public class SC_Item_Check_Bequille : MonoBehaviour
 
     void OnTriggerExit2D(Collider2D collision)
     {
-        if (collision.transform.name == "Player" && checkWine.hasBequille)
+        if (collision.transform.name == "Player")
         {
             playerInCollider = 0f;
             overlay.SetActive(false);
@@ -55,8 +55,6 @@ public class SC_Item_Check_Bequille : MonoBehaviour
         if (buttonPressed == 1f && playerInCollider == 1f)
         {
             overlay.SetActive(false);
-            // Clearing the flag means the exit check fails, so playerInCollider keeps its value
-            // after the hand-over.
             checkWine.hasBequille = false;
             bequilleLogo.SetActive(false);
             woodBequi.Play();
