@@ -106,7 +106,7 @@ public class Level
     AudioSource Sound(string name) => Make(name).AddComponent<AudioSource>();
 
     // Physics' part: the zone and the player each get the other's collider.
-    public void Trigger(string message, string zone)
+    void Trigger(string message, string zone)
     {
         objects[zone].SendMessage(message, player.GetComponent<Collider2D>());
         player.SendMessage(message, objects[zone].GetComponent<Collider2D>());
@@ -119,7 +119,7 @@ public class Level
     // A PlayerInput event: the action's method on every script that has one.
     public void Send(string action, InputActionPhase phase)
     {
-        foreach (var obj in new List<GameObject>(objects.Values))
+        foreach (var obj in objects.Values)
         {
             obj.SendMessage(action, new InputAction.CallbackContext(phase));
         }
