@@ -60,7 +60,7 @@ public class SC_Character_Controller : MonoBehaviour
         // through to the log.
         if (context.started)
         {
-            Teleportater();
+            UseTeleporter();
             return;
         }
 
@@ -87,7 +87,7 @@ public class SC_Character_Controller : MonoBehaviour
 
     }
 
-    private void Teleportater()
+    private void UseTeleporter()
     {
         if (currentTeleporter != null)
         {
